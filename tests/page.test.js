@@ -50,12 +50,12 @@ test("opening the page lists the form attributes by display name, none configure
     assert.deepStrictEqual(page.selected, []);
 });
 
-test("Save creates the configuration, a second Save updates it, and the page shows it in order", async () => {
+test("Save creates the configuration, a second Save updates it, and the page shows it in order, without deleted fields", async () => {
     const first = lists(await (await save("save", fields(field("title", "Subject line")))).text());
     assert.deepStrictEqual(first.selected.map(row => row.name), ["title"]);
     const response = await save("save", fields(
         field("description", "Details &amp; notes", 'IsDisabled="1" includeInGrid="1" default="n/a" required="1"'),
-        field("ticketnumber", "Case #")));
+        field("ticketnumber", "Case #"), field("new_deletedfield", "Deleted since")));
     assert.strictEqual(response.status, 200);
     const page = await open("save");
     assert.deepStrictEqual(page.selected.map(row => [row.name, row.label, row.IsDisabled, row.includeInGrid, row.defaultValue, row.req]), [

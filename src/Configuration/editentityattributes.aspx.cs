@@ -375,6 +375,12 @@ namespace eServiceAccelerator.Web.Configuration
             // Parse all the fields represented in the xml document and add them to the display list
             foreach (XmlNode field in fields)
             {
+                // Skip fields that are no longer shown attributes of the entity
+                if (!allFieldsMap.ContainsKey(field.Attributes["name"].Value))
+                {
+                    continue;
+                }
+
                 Field displayField = new Field();
                 displayField.SchemaName = field.Attributes["name"].Value;
                 displayField.DisplayName = allFieldsMap[displayField.SchemaName];
