@@ -80,7 +80,7 @@ namespace eServiceAccelerator.Web.Configuration
         /// <summary>
         /// Crm user profile
         /// </summary>
-        protected new System.Web.Profile.DefaultProfile Profile
+        protected System.Web.Profile.DefaultProfile Profile
         {
             get { return (System.Web.Profile.DefaultProfile)this.Context.Profile; }
         }
@@ -88,7 +88,7 @@ namespace eServiceAccelerator.Web.Configuration
         /// <summary>
         /// Crm application instance.
         /// </summary>
-        protected new System.Web.HttpApplication ApplicationInstance
+        protected System.Web.HttpApplication ApplicationInstance
         {
             get { return this.Context.ApplicationInstance; }
         }
