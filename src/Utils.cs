@@ -45,12 +45,12 @@ namespace eServiceAccelerator.Web
         }
 
         /// <summary>
-        /// Check whether a flag is set in a bit mask
+        /// Check whether a flag is set in a display mask
         /// </summary>
-        /// <param name="value">bit mask</param>
+        /// <param name="value">display mask</param>
         /// <param name="bit">flag to check</param>
         /// <returns>true when the flag is set</returns>
-        public static bool CheckBit(uint value, uint bit)
+        public static bool CheckBit(DisplayMasks value, DisplayMasks bit)
         {
             return (value & bit) == bit;
         }

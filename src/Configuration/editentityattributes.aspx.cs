@@ -320,7 +320,7 @@ namespace eServiceAccelerator.Web.Configuration
             for (int i = 0; i < eMetadata.Attributes.Length; ++i)
             {
                 // Only show readable attributes with a valid display name
-                if (!(Utils.CheckBit((uint)(int)eMetadata.Attributes[i].DisplayMask.Value, 8)
+                if (!(Utils.CheckBit(eMetadata.Attributes[i].DisplayMask.Value, DisplayMasks.ValidForForm)
                     && eMetadata.Attributes[i].DisplayName.UserLocLabel != null
                     && eMetadata.Attributes[i].DisplayName.UserLocLabel.Label.Length != 0
                     &&
