@@ -214,25 +214,25 @@ namespace eServiceAccelerator.Web.Configuration
             // Instantiate an entity object to hold the name and configuration. 
             // The entity type is used only for persistence and has nothing to do with the configuration 
             // for which name and configuration are being saved.
-            DynamicEntity entity1 = new DynamicEntity();
-            entity1.Name = "msa_eserviceconfiguration";
+            DynamicEntity configurationEntity = new DynamicEntity();
+            configurationEntity.Name = "msa_eserviceconfiguration";
 
             // Set the properties of the DynamicEntity object.
-            entity1.Properties.Add(new StringProperty("msa_configurationxml", _xmlDoc.InnerXml));
+            configurationEntity.Properties.Add(new StringProperty("msa_configurationxml", _xmlDoc.InnerXml));
 
             if (_configurationId == System.Guid.Empty)
             {
                 // If there was no master configuration, add a configuration record.
-                entity1.Properties.Add(new StringProperty("msa_name", "eServiceConfig_V1"));
+                configurationEntity.Properties.Add(new StringProperty("msa_name", "eServiceConfig_V1"));
 
                 // This is the name that is also used when retrieving the configuration 
-                CrmServiceManager.GetCrmService(_orgName).Create(entity1);
+                CrmServiceManager.GetCrmService(_orgName).Create(configurationEntity);
             }
             else
             {
                 // Otherwise, update the record in CRM.
-                entity1.Properties.Add(new KeyProperty("msa_eserviceconfigurationid", new Key(_configurationId)));
-                CrmServiceManager.GetCrmService(_orgName).Update(entity1);
+                configurationEntity.Properties.Add(new KeyProperty("msa_eserviceconfigurationid", new Key(_configurationId)));
+                CrmServiceManager.GetCrmService(_orgName).Update(configurationEntity);
             }
 
         }
