@@ -304,11 +304,11 @@ namespace eServiceAccelerator.Web.Configuration
         private void GetAttributeFields()
         {
             // Retrieve all attributes for the this entity from CRM
-            MetadataService eService = CrmServiceManager.GetMetadataService(_orgName);
+            MetadataService metadataService = CrmServiceManager.GetMetadataService(_orgName);
             RetrieveEntityRequest request = new RetrieveEntityRequest();
             request.LogicalName = _entityName; 
             request.EntityItems = EntityItems.IncludeAttributes;
-            RetrieveEntityResponse response = (RetrieveEntityResponse)eService.Execute(request);                       
+            RetrieveEntityResponse response = (RetrieveEntityResponse)metadataService.Execute(request);                       
             EntityMetadata eMetadata = response.EntityMetadata;
 
             _attributeFields = new ArrayList();
