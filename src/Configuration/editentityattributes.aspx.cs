@@ -465,12 +465,10 @@ namespace eServiceAccelerator.Web.Configuration
         }
 
         /// <summary>
-        /// Copy the given attribute from one xml node to anoher. If the attribute does not exist in the source node, a default value will be used.
+        /// Quote a value as an XPath string literal, whatever quotes it holds
         /// </summary>
-        /// <param name="copyFrom">xml node to copy attriburte value from</param>
-        /// <param name="copyTo">xml node to copy attribute value to</param>
-        /// <param name="attributeName">name of the attribute to copy</param>
-        /// <param name="defaultValue">default value to set the destination attribute to if it does not exist in the source node</param>
+        /// <param name="value">value to quote</param>
+        /// <returns>XPath expression that evaluates to the value</returns>
         private static string ToXPathLiteral(string value)
         {
             if (value.IndexOf('\'') < 0)
@@ -480,6 +478,13 @@ namespace eServiceAccelerator.Web.Configuration
             return "concat('" + value.Replace("'", "', \"'\", '") + "')";
         }
 
+        /// <summary>
+        /// Copy the given attribute from one xml node to anoher. If the attribute does not exist in the source node, a default value will be used.
+        /// </summary>
+        /// <param name="copyFrom">xml node to copy attriburte value from</param>
+        /// <param name="copyTo">xml node to copy attribute value to</param>
+        /// <param name="attributeName">name of the attribute to copy</param>
+        /// <param name="defaultValue">default value to set the destination attribute to if it does not exist in the source node</param>
         private static void CopyAttribute(System.Xml.XmlNode copyFrom, System.Xml.XmlElement copyTo, string attributeName, string defaultValue)
         {
             if (copyFrom.Attributes[attributeName] != null)
