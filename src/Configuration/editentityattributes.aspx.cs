@@ -293,8 +293,7 @@ namespace eServiceAccelerator.Web.Configuration
         {
             XmlDocument blankDoc = new XmlDocument();
             blankDoc.XmlResolver = null;            
-            XmlElement xmlElement = blankDoc.CreateElement("Entities");
-            blankDoc.AppendChild(xmlElement);
+            blankDoc.AppendChild(blankDoc.CreateElement("Entities"));
             return blankDoc;
         }
 
